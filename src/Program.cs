@@ -20,14 +20,14 @@ namespace mssqlreg
 
                 string[] insts=null;  
 
-                // A missing key (keyF null) or a non-array value throws here; the empty catch
+                // A missing key (key null) or a non-array value throws here; the empty catch
                 // leaves insts null, so no file is written.
                 try
                 {
-                    Microsoft.Win32.RegistryKey keyF;
-                    keyF = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
+                    Microsoft.Win32.RegistryKey key;
+                    key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server");
 
-                    insts = (string[])keyF.GetValue("InstalledInstances");
+                    insts = (string[])key.GetValue("InstalledInstances");
                 }
                 catch 
                 { }
